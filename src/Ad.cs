@@ -55,12 +55,11 @@ public class Ad : MonoBehaviour
 		{
 		case ShowResult.Finished:
 			// The first launch always grants the extra life.
-			if (PlayerPrefs.GetInt("LaunchCounter") == 1) {
+			if (PlayerPrefs.GetInt("LaunchCounterUpgraded") == 1) {
 				UniversalVariables.powerUpReward = 1;
 			} else {
-				// The upper bound of the int overload is exclusive, so this yields 1 to 6 and the
-				// Invincible branch for 7 is never chosen here.
-				UniversalVariables.powerUpReward = UnityEngine.Random.Range(1, 7);
+				// The upper bound of the int overload is exclusive, so this yields 1 to 7.
+				UniversalVariables.powerUpReward = UnityEngine.Random.Range(1, 8);
 			}
 			
 				Instantiate(SFXReward, transform.position, transform.rotation);

@@ -95,6 +95,7 @@ public class CubeGenerator : MonoBehaviour
             CubeScript = fullColourSetOnBoard[i].gameObject.GetComponent<Cube>();
             CubeScript.DetonateColourSet();
         }
+        fullColourSetOnBoard.Clear();
         Debug.Log("about to regen");
         StartCoroutine(destroyColourSetRegen());
 

@@ -13,15 +13,14 @@ public class GUIPointsPopup : MonoBehaviour
 
 		void Start ()
 		{
-				// For single hits every branch ends at size 24.
 				if (Projectile.multiplier <= 1) {
 						if (ScreenRes.microRes == true) {
 								GetComponent<GUIText> ().fontSize = 11;
 						} 
-						if (ScreenRes.medRes == true) {
+						else if (ScreenRes.medRes == true) {
 								GetComponent<GUIText> ().fontSize = 15;
 						}
-						if (ScreenRes.hiRes == true) {
+						else if (ScreenRes.hiRes == true) {
 								GetComponent<GUIText> ().fontSize = 24;
 						} else {
 								GetComponent<GUIText> ().fontSize = 24;
@@ -40,10 +39,10 @@ public class GUIPointsPopup : MonoBehaviour
 						if (ScreenRes.microRes == true) {
 								GetComponent<GUIText> ().fontSize = 11;
 						} 
-						if (ScreenRes.medRes == true) {
+						else if (ScreenRes.medRes == true) {
 								GetComponent<GUIText> ().fontSize = 32;
 						} 
-						if (ScreenRes.hiRes == true) {
+						else if (ScreenRes.hiRes == true) {
 								GetComponent<GUIText> ().fontSize = 32;
 						} else {
 								GetComponent<GUIText> ().fontSize = 24;
@@ -55,10 +54,10 @@ public class GUIPointsPopup : MonoBehaviour
 						if (ScreenRes.microRes == true) {
 								GetComponent<GUIText> ().fontSize = 11;
 						} 
-						if (ScreenRes.medRes == true) {
+						else if (ScreenRes.medRes == true) {
 								GetComponent<GUIText> ().fontSize = 32;
 						} 
-						if (ScreenRes.hiRes == true) {
+						else if (ScreenRes.hiRes == true) {
 								GetComponent<GUIText> ().fontSize = 36;
 						} else {
 								GetComponent<GUIText> ().fontSize = 24;

@@ -65,6 +65,7 @@ public class PlayController : MonoBehaviour {
 			Achievements.gameObject.SetActive (true);
 			FetchUsers ();
 		}
+		StartCoroutine (DisplayCheck ());
 	}
 
 	public IEnumerator exitAvailable () {

@@ -450,6 +450,14 @@ public class Timer : MonoBehaviour {
 	/// directly.
 	/// </summary>
 	public IEnumerator FinalPanel (float time) {
+		// The record fanfare is decided by now, so a higher score becomes the new best.
+		if (GUIScore.score > UniversalVariables.personalHighScore) {
+			UniversalVariables.personalHighScore = GUIScore.score;
+			PlayerPrefs.SetInt ("xxUdSd45ww", GUIScore.score);
+		}
+		if (GUIScore.score > UniversalVariables.usersBestScore) {
+			UniversalVariables.usersBestScore = GUIScore.score;
+		}
 		yield return new WaitForSeconds (time);
 		Reward10PercentTitle.SetActive(false);
 		Reward20PercentTitle.SetActive(false);
