@@ -21,6 +21,7 @@ public class HowToPlayClose : MonoBehaviour {
 		gameObject.SetActive (false);
 		HowToPlayFill.SetActive (false);
 		UniversalVariables.tutorialActive = false;
+		UniversalVariables.exitAvailable = true;
 		Button1.SetActive (true);
 		Button2.SetActive (true);
 		Button3.SetActive (true);
