@@ -89,6 +89,8 @@ public class GameTests {
 		Assert.All (Enumerable.Range (0, 5), row => Assert.Equal (row + " 0", Board [row, 0].name));
 		Assert.All (Board.Cast<GameObject> (), b => Assert.True (b.activeInHierarchy));
 		Assert.Equal (5, Board.Cast<GameObject> ().Where ((b, i) => i % 4 == 0).Distinct ().Count ());
+		Assert.Equal (-1.6f, Board [4, 0].transform.position.y, 3);
+		Assert.False (Board [4, 0].GetComponent<CubeMover> ().moveActive);
 	}
 
 	[Fact]
@@ -181,8 +183,10 @@ public class GameTests {
 		p.Do ("wait 1", "place 4 2 CubeMulti");
 		RandomGenerator.identity = 9;
 		int score = GUIScore.score;
+		string next = Obj ("cubeTwo").tag = Obj ("cubeOne").tag == "1" ? "2" : "1";
 		p.Hit (4, 2);
 		Assert.True (GUIScore.score > score);
+		Assert.Equal (next, Obj ("cubeOne").tag);
 		// Colour set, then the colour-set variant: each breaks the blocks of the colour to hit, and only those.
 		foreach (string colourSet in new [] { "ColourSet", "ColourSetVariant" }) {
 			p.Do ("wait 4", "place 0 0 " + colourSet);

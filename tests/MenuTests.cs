@@ -59,13 +59,13 @@ public class MenuTests {
 
 	[Fact]
 	public void Login_SignsInFromThePrompt_OrLaterDeclines () {
-		var p = new Play (() => PlayGamesPlatform.noConnection = true).Do ("wait 3", "tap TutNo");
+		var p = new Play (() => PlayGamesPlatform.noConnection = true).Do ("tap TutNo");
 		Assert.True (Shown ("LoginFrame") && Shown ("LoginButton") && Shown ("LoginLater"));
 		Assert.False (Shown ("TutGFX") || Shown ("TutYes") || Shown ("TutNo"));
 		p.Do ("tap LoginLater", "wait 0.3");
-		Assert.False (Shown ("LoginFrame") || Shown ("LoginButton"));
+		Assert.False (Shown ("LoginFrame") || Shown ("LoginButton") || UniversalVariables.firstLogin);
 		Assert.True (Shown ("LoginSmall") && Shown ("NewGame"));
-		p.Do ("signin ok", "tap LoginSmall");
+		p.Do ("wait 3", "signin ok", "tap LoginSmall");
 		Assert.True (Social.localUser.authenticated);
 		Assert.False (Shown ("NewGame"));
 		p.Do ("wait 1.1");
@@ -115,6 +115,9 @@ public class MenuTests {
 		var p = new Play ().Do ("wait 3", "tap Sound", "tap Sound");
 		Assert.Equal (0f, AudioListener.volume);
 		Assert.Equal ("off", Sprite ("Sound"));
+		p.Do ("wait 0.3", "tap Sound");
+		Assert.Equal (1f, AudioListener.volume);
+		p.Do ("wait 0.3", "tap Sound");
 		var again = new Play (prefs: p.prefs).Do ("wait 3");
 		Assert.Equal (0f, AudioListener.volume);
 		Assert.Equal ("off", Sprite ("Sound"));
