@@ -123,11 +123,13 @@ public class Host {
 	}
 
 	public void Show () {
-		var shown = Engine.objects.Where (o => o.activeInHierarchy && !o.name.EndsWith ("(Clone)") && o.GetComponent<CubeMover> () == null
+		var shown = Engine.objects.Where (o => o.activeInHierarchy && (!o.name.EndsWith ("(Clone)") || o.GetComponent<GUIText> () != null) && o.GetComponent<CubeMover> () == null
 			&& o.transform.parent?.GetComponent<CubeMover> () == null && o.transform.parent?.parent?.GetComponent<CubeMover> () == null);
-		Console.WriteLine ("shown: " + string.Join (", ", shown.Select (o => o.name + (o.GetComponent<SpriteRenderer> ()?.sprite != null ? " [" + o.GetComponent<SpriteRenderer> ().sprite.name + "]" : ""))));
-		var texts = shown.Select (o => (o.name, text: o.GetComponent<Text> ()?.text ?? o.GetComponent<GUIText> ()?.text)).Where (t => !string.IsNullOrEmpty (t.text));
-		Console.WriteLine ("texts: " + string.Join (" | ", texts.Select (t => t.name + " \"" + t.text.Replace ("\n", " ") + "\"")));
+		// Each object with its sprite and the animation last asked for.
+		Console.WriteLine ("shown: " + string.Join (", ", shown.Select (o => o.name + (o.GetComponent<SpriteRenderer> ()?.sprite != null ? " [" + o.GetComponent<SpriteRenderer> ().sprite.name + "]" : "")
+			+ (o.GetComponent<Animator> ()?.trigger != null ? " (" + o.GetComponent<Animator> ().trigger + ")" : ""))));
+		var texts = shown.Select (o => (o.name, text: o.GetComponent<Text> ()?.text, gui: o.GetComponent<GUIText> ())).Where (t => !string.IsNullOrEmpty (t.text) || t.gui != null);
+		Console.WriteLine ("texts: " + string.Join (" | ", texts.Select (t => t.name + (t.gui != null ? " " + t.gui.fontSize + "pt \"" + t.gui.text : " \"" + t.text.Replace ("\n", " ")) + "\"")));
 		Console.WriteLine ("volume " + AudioListener.volume + (Social.localUser.authenticated ? ", signed in" : ", not signed in"));
 		if (Engine.level == 1) {
 			Console.WriteLine ("score " + GUIScore.score + ", level " + GUIScore.level + ", time left " + Math.Max (0, Timer.gameTimeLeft).ToString ("0.0")
