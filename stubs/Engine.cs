@@ -126,10 +126,6 @@ namespace UnityEngine {
 			return gameObject.GetComponent<T> ();
 		}
 
-		public void SendMessage (string methodName, object value = null) {
-			gameObject.SendMessage (methodName, value);
-		}
-
 		internal virtual Component CopyTo (GameObject owner) {
 			var c = (Component)MemberwiseClone ();
 			c.gameObject = owner;
@@ -234,8 +230,6 @@ namespace UnityEngine {
 		public static int level = -1;
 		public static Dictionary<int, Action> levels = new Dictionary<int, Action> ();
 		public static List<GameObject> objects = new List<GameObject> ();
-		// What the scripts threw; the engine logs it and goes on, as a player's build would.
-		public static List<string> errors = new List<string> ();
 		internal static double now;
 		internal static int pendingLevel = -1;
 		internal static List<Call> invokes = new List<Call> ();
@@ -404,8 +398,8 @@ namespace UnityEngine {
 			return found;
 		}
 
+		// What a script throws is logged, and the engine goes on, as a player's build would.
 		static void Fail (Exception e) {
-			errors.Add (e.ToString ());
 			string at = (e.StackTrace ?? "").Split ('\n').FirstOrDefault ()?.Trim ();
 			Debug.LogError (e.GetType ().Name + ": " + e.Message + " " + at);
 		}
