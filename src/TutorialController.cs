@@ -152,7 +152,7 @@ public class TutorialController : MonoBehaviour {
 		// once per tutorial.
 		if (Input.GetKey ("escape")) {
 			if (UniversalVariables.tutorialActive == true) {
-				StartCoroutine (playControllerScript.exitAvailable ());
+				playControllerScript.StartCoroutine (playControllerScript.exitAvailable ());
 				UniversalVariables.tutorialActive = false;
 				// Same menu restore as the final tap, but it also hides the tap hints and the
 				// title, whatever state was reached.

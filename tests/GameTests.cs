@@ -48,8 +48,13 @@ public class GameTests {
 		Aim (2, 2);
 		GameObject above = Board [1, 2];
 		string next = Obj ("cubeTwo").tag;
-		float countdown = Timer.countdown;
-		p.Hit (2, 2);
+		float countdown = Timer.countdown, y = above.transform.position.y;
+		// One target at a time: the second tap selects nothing.
+		p.Do ("tap 2 2", "tap 1 1");
+		Assert.True (Core (2, 2).GetComponent<Cube> ().Blackout.activeSelf);
+		Assert.False (Core (1, 1).GetComponent<Cube> ().objectActive);
+		// A tap in the column that is refilling selects nothing either.
+		p.Do ("strike 2 2", "tap 0 2");
 		Assert.Equal (200, GUIScore.score);
 		Assert.Equal (countdown + 2.25f, Timer.countdown, 3);
 		Assert.Equal (next, Obj ("cubeOne").tag);
@@ -57,6 +62,7 @@ public class GameTests {
 		Assert.False (CubeGenerator.cubeOn);
 		p.Do ("wait 1");
 		Assert.Same (above, Board [2, 2]);
+		Assert.Equal (y - 1.4f, above.transform.position.y, 3);
 		Assert.Equal ("2 2", Board [2, 2].name);
 		Assert.All (Board.Cast<GameObject> (), b => Assert.True (b.activeInHierarchy));
 		Assert.False (CubeGenerator.lockedColumns [2]);

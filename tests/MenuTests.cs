@@ -182,7 +182,10 @@ public class MenuTests {
 	public void Escape_QuitsFromTheMenu_NotWhileATutorialIsOpen () {
 		var p = new Play ().Do ("wait 3", "tap HowToPlay", "wait 0.2", "key escape", "key escape");
 		Assert.False (Application.quitRequested);
-		p.Do ("wait 0.6", "tap HowToPlay", "wait 0.2", "tap Close", "key escape");
+		p.Do ("wait 1", "key escape");
+		Assert.True (Application.quitRequested);
+		Application.quitRequested = false;
+		p.Do ("tap HowToPlay", "wait 0.2", "tap Close", "key escape");
 		Assert.True (Application.quitRequested);
 	}
 
