@@ -81,10 +81,12 @@ public class Hiscores : MonoBehaviour {
 			LeaderboardCollection.Public, 
 			LeaderboardTimeSpan.AllTime, 
 			(data) => {
-				// Only one entry is requested, so PlayerScore is read as the single top score; the
-				// long value is cast to int.
-				UniversalVariables.globalBestScore = (int)data.PlayerScore.value;
-				UniversalVariables.globalBestID = data.PlayerScore.userID;
+				// Only one row is requested, so Scores holds the single top score (none on an empty
+				// board); the long value is cast to int.
+				if (data.Scores.Length > 0) {
+					UniversalVariables.globalBestScore = (int)data.Scores [0].value;
+					UniversalVariables.globalBestID = data.Scores [0].userID;
+				}
 				FetchUsers ();
 			});
 	}
@@ -97,8 +99,9 @@ public class Hiscores : MonoBehaviour {
 			LeaderboardTimeSpan.AllTime, 
 			(data) => {
 				// The higher of the local and server best wins: a higher server score replaces the
-				// local one, otherwise the local best is reported so the server catches up.
-				if ((int)data.PlayerScore.value > UniversalVariables.usersBestScore) {
+				// local one, otherwise (or with no server score yet) the local best is reported so the
+				// server catches up.
+				if (data.PlayerScore != null && (int)data.PlayerScore.value > UniversalVariables.usersBestScore) {
 					UniversalVariables.usersBestScore = (int)data.PlayerScore.value;
 				} else {
 					Social.ReportScore (UniversalVariables.usersBestScore, LEADERBOARD_ID, (bool success) => {});

@@ -74,8 +74,8 @@ public class LoginButton : MonoBehaviour {
 			LeaderboardTimeSpan.AllTime, 
 			(data) => {
 				// Keeps the larger of the local and server best; when the local one is equal or
-				// higher it is reported to the server.
-				if ((int)data.PlayerScore.value > UniversalVariables.usersBestScore) {
+				// higher, or the player has no server score yet, it is reported to the server.
+				if (data.PlayerScore != null && (int)data.PlayerScore.value > UniversalVariables.usersBestScore) {
 					UniversalVariables.usersBestScore = (int)data.PlayerScore.value;
 				} else {
 					Social.ReportScore (UniversalVariables.usersBestScore, LEADERBOARD_ID, (bool success) => {});

@@ -77,8 +77,10 @@ public class OpenLeaderboard : MonoBehaviour {
 			LeaderboardCollection.Public, 
 			LeaderboardTimeSpan.AllTime, 
 			(data) => {
-				UniversalVariables.globalBestScore = (int)data.PlayerScore.value;
-				UniversalVariables.globalBestID = data.PlayerScore.userID;
+				if (data.Scores.Length > 0) {
+					UniversalVariables.globalBestScore = (int)data.Scores [0].value;
+					UniversalVariables.globalBestID = data.Scores [0].userID;
+				}
 			});
 	}
 	public void FetchUsers () {
@@ -89,8 +91,9 @@ public class OpenLeaderboard : MonoBehaviour {
 			LeaderboardCollection.Public, 
 			LeaderboardTimeSpan.AllTime, 
 			(data) => {
-				// Keeps the larger best; an equal or higher local value is pushed to the server.
-				if ((int)data.PlayerScore.value > UniversalVariables.usersBestScore) {
+				// Keeps the larger best; an equal or higher local value, or one with no server score yet,
+				// is pushed to the server.
+				if (data.PlayerScore != null && (int)data.PlayerScore.value > UniversalVariables.usersBestScore) {
 					UniversalVariables.usersBestScore = (int)data.PlayerScore.value;
 				} else {
 					Social.ReportScore (UniversalVariables.usersBestScore, LEADERBOARD_ID, (bool success) => {});

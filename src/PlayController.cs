@@ -202,8 +202,10 @@ public class PlayController : MonoBehaviour {
 			LeaderboardCollection.Public, 
 			LeaderboardTimeSpan.AllTime, 
 			(data) => {
-				UniversalVariables.globalBestScore = (int)data.PlayerScore.value;
-				UniversalVariables.globalBestID = data.PlayerScore.userID;
+				if (data.Scores.Length > 0) {
+					UniversalVariables.globalBestScore = (int)data.Scores [0].value;
+					UniversalVariables.globalBestID = data.Scores [0].userID;
+				}
 				FetchUsers ();
 			});
 	}
@@ -215,7 +217,7 @@ public class PlayController : MonoBehaviour {
 			LeaderboardCollection.Public, 
 			LeaderboardTimeSpan.AllTime, 
 			(data) => {
-				if ((int)data.PlayerScore.value > UniversalVariables.usersBestScore) {
+				if (data.PlayerScore != null && (int)data.PlayerScore.value > UniversalVariables.usersBestScore) {
 					UniversalVariables.usersBestScore = (int)data.PlayerScore.value;
 				} else {
 					Social.ReportScore (UniversalVariables.usersBestScore, LEADERBOARD_ID, (bool success) => {});

@@ -87,8 +87,10 @@ public class PostScore : MonoBehaviour {
             LeaderboardCollection.Public,
             LeaderboardTimeSpan.AllTime,
             (LeaderboardScoreData data) => {
-                UniversalVariables.globalBestScore = (int)data.PlayerScore.value;
-                UniversalVariables.globalBestID = data.PlayerScore.userID;
+                if (data.Scores.Length > 0) {
+                    UniversalVariables.globalBestScore = (int)data.Scores [0].value;
+                    UniversalVariables.globalBestID = data.Scores [0].userID;
+                }
             });
     }
 
@@ -101,8 +103,8 @@ public class PostScore : MonoBehaviour {
             LeaderboardTimeSpan.AllTime,
             (LeaderboardScoreData data) => {
                 // Keeps the higher value. If the board is ahead it is adopted locally; otherwise,
-                // including a tie, the local best is resubmitted and the result ignored.
-                if((int)data.PlayerScore.value > UniversalVariables.usersBestScore){
+                // including a tie or no entry yet, the local best is resubmitted and the result ignored.
+                if(data.PlayerScore != null && (int)data.PlayerScore.value > UniversalVariables.usersBestScore){
                     UniversalVariables.usersBestScore = (int)data.PlayerScore.value;
 
                 }else{

@@ -88,17 +88,13 @@ namespace GooglePlayGames {
 			Debug.Log ("[sign-in] signed out");
 		}
 
-		/// <summary>TopScores answers the best entry, PlayerCentered the signed-in player's own (0 when none).</summary>
+		/// <summary>The rows asked for, from the best down (PlayerCentered: around the signed-in player, none when
+		/// the player has no score), and the player's own entry, null when there is none.</summary>
 		public void LoadScores (string leaderboardId, LeaderboardStart start, int rowCount, LeaderboardCollection collection, LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback) {
-			var score = new Score { userID = "" };
-			if (start == LeaderboardStart.TopScores && board.Count > 0) {
-				KeyValuePair<string, long> top = board.OrderByDescending (e => e.Value).First ();
-				score = new Score { userID = top.Key, value = top.Value };
-			} else if (start == LeaderboardStart.PlayerCentered) {
-				board.TryGetValue (playerId, out score.value);
-				score.userID = playerId;
-			}
-			callback (new LeaderboardScoreData { PlayerScore = score });
+			List<Score> rows = board.OrderByDescending (e => e.Value).Select (e => new Score { userID = e.Key, value = e.Value }).ToList ();
+			Score own = rows.FirstOrDefault (s => s.userID == playerId);
+			int first = start == LeaderboardStart.TopScores ? 0 : own != null ? Math.Max (0, rows.IndexOf (own) - rowCount / 2) : rows.Count;
+			callback (new LeaderboardScoreData { PlayerScore = own, Scores = rows.Skip (first).Take (rowCount).ToArray () });
 		}
 	}
 }
@@ -111,5 +107,6 @@ namespace GooglePlayGames.BasicApi {
 
 	public class LeaderboardScoreData {
 		public UnityEngine.SocialPlatforms.impl.Score PlayerScore;
+		public UnityEngine.SocialPlatforms.impl.Score[] Scores;
 	}
 }

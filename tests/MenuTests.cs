@@ -38,6 +38,10 @@ public class MenuTests {
 		Assert.True (Shown ("NewGame"));
 		Assert.False (Shown ("NetworkStatusObj"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("LaunchCounterUpgraded"));
+		// A player with no score on the board yet: the local best is reported and shown.
+		new Play ().Do ("wait 3");
+		Assert.Equal ("YOUR BEST SCORE:\n0", Text ("BestScoreDisplay"));
+		Assert.Equal (0, PlayGamesPlatform.board ["player"]);
 	}
 
 	[Fact]
@@ -76,7 +80,10 @@ public class MenuTests {
 
 	[Fact]
 	public void Leaderboard_SignsInFirstWhenNeeded_ThenOpens () {
-		var p = new Play (() => PlayGamesPlatform.noConnection = true).Do ("wait 3", "signin ok", "tap Leaderboard");
+		var p = new Play (() => {
+			PlayGamesPlatform.noConnection = true;
+			PlayGamesPlatform.board ["rival"] = 9000;
+		}).Do ("wait 3", "signin ok", "tap Leaderboard");
 		Assert.False (Obj ("NewGame").GetComponent<Collider2D> ().enabled);
 		Assert.Equal ("Connected", Sprite ("NetworkStatusObj"));
 		Assert.Equal (0, PlayGamesPlatform.boardShown);
@@ -85,6 +92,7 @@ public class MenuTests {
 		Assert.Equal (1, PlayGamesPlatform.boardShown);
 		Assert.True (Shown ("LogoutSmall"));
 		Assert.Equal ("YOUR BEST SCORE:\n0", Text ("BestScoreDisplay"));
+		Assert.Equal (9000, UniversalVariables.globalBestScore);
 		p.Do ("tap Leaderboard", "tap PlayController");
 		Assert.Equal (3, PlayGamesPlatform.boardShown);
 	}
