@@ -130,9 +130,10 @@ public class CubeGenerator : MonoBehaviour
             CubeScript = matchAllColourPowerUp[i].transform.Find("Cube").GetComponent<Cube>();
             CubeScript.Detonate();
         }
-        // This reads matchVertical.Count, not the number of cubes destroyed here, and
-        // lowestVerticalValue is not reset to 10 afterwards.
-        StartCoroutine(regenVerticalCubes(lowestVerticalValue, matchVertical.Count, lockedCol));
+        // The refill counts the cubes destroyed here; the minimum search then starts again at 10, as
+        // in destroyAll.
+        StartCoroutine(regenVerticalCubes(lowestVerticalValue, matchAllColourPowerUp.Count, lockedCol));
+        lowestVerticalValue = 10;
         // The list is cleared after the regen coroutine is started, so a later call starts from an
         // empty set.
         matchAllColourPowerUp.Clear();
@@ -831,29 +832,28 @@ public class CubeGenerator : MonoBehaviour
                 {
                     if (array[j, i] == array[4, i])
                     {
-                        // With ||, a non-null cell above passes even when it is inactive, so the
-                        // first branch is taken whenever that cell exists.
-                        if (array[j - 1, i] != null || array[j - 1, i].gameObject.active == true)
+                        // The nearest cell above that exists and is still active drops into the gap.
+                        if (array[j - 1, i] != null && array[j - 1, i].gameObject.active == true)
                         {
                             Debug.Log("in here0!!!");
                             array[j, i] = array[j - 1, i];
                             array[j, i].gameObject.name = j + " " + i;
                             mover(j, i, 1, false, 0);
                         }
-                        else if (array[j - 2, i] != null || array[j - 2, i].gameObject.active == true)
+                        else if (array[j - 2, i] != null && array[j - 2, i].gameObject.active == true)
                         {
                             Debug.Log("in here1!!!");
                             array[j, i] = array[j - 2, i];
                             array[j, i].gameObject.name = j + " " + i;
-                            mover(j, i, 3, false, 0);
+                            mover(j, i, 2, false, 0);
                         }
-                        else if (array[j - 3, i] != null || array[j - 3, i].gameObject.active == true)
+                        else if (array[j - 3, i] != null && array[j - 3, i].gameObject.active == true)
                         {
                             Debug.Log("in here2!!!");
                             array[j, i] = array[j - 3, i];
                             array[j, i].gameObject.name = j + " " + i;
                         }
-                        else if (array[j - 4, i] != null)
+                        else if (array[j - 4, i] != null && array[j - 4, i].gameObject.active == true)
                         {
                             Debug.Log("in here3!!!");
                             array[j, i] = array[j - 4, i];

@@ -45,9 +45,11 @@ public class HowToPlay : MonoBehaviour {
 		HowToPlayTitle.SetActive (true);
 		FacebookButton.SetActive (false);
 		Title.SetActive (false);
-		// Looks up the object tagged "11" at the time of the tap; if none is found the result is
-		// null.
+		// Looks up the object tagged "11" at the time of the tap; none is left after the close
+		// button, which brings no new one.
 		projectileRef = GameObject.FindGameObjectWithTag("11");
-		projectileRef.SetActive (false);
+		if (projectileRef != null) {
+			projectileRef.SetActive (false);
+		}
 	}
 }

@@ -75,6 +75,8 @@ public class NewGame : MonoBehaviour {
 		FacebookButton.SetActive (false);
 		Title.SetActive (false);
 		projectileRef = GameObject.FindGameObjectWithTag("11");
-		projectileRef.SetActive (false);
+		if (projectileRef != null) {
+			projectileRef.SetActive (false);
+		}
 	}
 }

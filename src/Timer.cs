@@ -403,7 +403,9 @@ public class Timer : MonoBehaviour {
 		// Clearing the reward makes the bonus apply to only one game.
 		UniversalVariables.powerUpReward = 0;
 		FinalScorePoints.gameObject.GetComponent<Text>().text = "" + GUIScore.score;
-		if ((GUIScore.score > UniversalVariables.usersBestScore) && (UniversalVariables.usersBestScore != 0) ){
+		// The best to beat is the one that BestScores will check: the server's when signed in.
+		int best = Social.localUser.authenticated ? UniversalVariables.usersBestScore : UniversalVariables.personalHighScore;
+		if ((GUIScore.score > best) && (best != 0) ){
 			StartCoroutine (BestScores(3.0f));
 		} else {
 			StartCoroutine (FinalPanel(3.0f));

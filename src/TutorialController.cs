@@ -96,10 +96,12 @@ public class TutorialController : MonoBehaviour {
 					Instantiate (menuProjectile, transform.position, transform.rotation);
 					tutorialState = 0;
 					PlayerPrefs.SetInt ("HowTo", 1);
+					PlayerPrefs.Save ();
 					return;
 				} else {
 					newGameScript.startGame ();
 					PlayerPrefs.SetInt ("HowTo", 1);
+					PlayerPrefs.Save ();
 				}
 			}
 

@@ -208,6 +208,15 @@ public class GameTests {
 		Aim (at / 4, at % 4);
 		p.Hit (at / 4, at % 4).Do ("wait 1");
 		Assert.Contains (Board.Cast<GameObject> (), b => b.activeInHierarchy && int.Parse (b.tag) is >= 6 and <= 9);
+		// A colour set that clears the two bottom blocks of a column drops the live block above them two rows.
+		p = InGame ();
+		Paint ("RYGB", "RYGR", "YBBR", "BGBY", "BRBG");
+		GameObject above = Board [2, 0];
+		p.Do ("place 0 0 ColourSet");
+		RandomGenerator.identity = 1;
+		p.Hit (0, 0).Do ("wait 1");
+		Assert.Same (above, Board [4, 0]);
+		Assert.Equal (-1.6f, above.transform.position.y, 3);
 	}
 
 	[Fact]
