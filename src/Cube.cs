@@ -388,9 +388,9 @@ public class Cube : MonoBehaviour {
 			tagNo = int.Parse(gameObject.tag);
 			
 			// Row and column come from the first and third characters of the parent's name, each
-			// read as a single digit (ASCII '0' is 48). For example, "3_5" gives row 3, col 5.
-			row = transform.parent.gameObject.name[0]-48;
-			col = transform.parent.gameObject.name[2]-48;
+			// read as a single digit. For example, "3 1" gives row 3, col 1.
+			row = transform.parent.gameObject.name[0] - '0';
+			col = transform.parent.gameObject.name[2] - '0';
 			
 			// A hit counts when the tag matches the current identity, when the block is a power-up
 			// (tag 5 or above), or while the shield is active.

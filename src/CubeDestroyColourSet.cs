@@ -324,10 +324,10 @@ public class CubeDestroyColourSet : MonoBehaviour {
 			currentTime = Time.time;
 			tagNo = int.Parse(gameObject.tag);
 			
-			// The parent name must be in the form "row?col" with single-digit values. For example,
-			// "2_4" gives row 2, col 4.
-			row = transform.parent.gameObject.name[0]-48;
-			col = transform.parent.gameObject.name[2]-48;
+			// The parent name must be in the form "row col" with single-digit values. For example,
+			// "2 3" gives row 2, col 3.
+			row = transform.parent.gameObject.name[0] - '0';
+			col = transform.parent.gameObject.name[2] - '0';
 			
 			Instantiate(BlockHitSFX, transform.position, transform.rotation); 
 			

@@ -119,7 +119,7 @@ public class CubeGenerator : MonoBehaviour
         {
             // Grid cubes are named "row col", so the first character is the row digit. Subtracting
             // '0' turns it into 0..4, for example "3 1" gives 3.
-            int x = ((int)matchAllColourPowerUp[i].gameObject.name[0]) - '0';
+            int x = matchAllColourPowerUp[i].gameObject.name[0] - '0';
             if (x < lowestVerticalValue)
             {
                 lowestVerticalValue = x;
@@ -147,7 +147,7 @@ public class CubeGenerator : MonoBehaviour
         {
             for (int i = 0; i < matchAllColourPowerUp.Count; i++)
             {
-                int x = ((int)matchAllColourPowerUp[i].gameObject.name[0]) - '0';
+                int x = matchAllColourPowerUp[i].gameObject.name[0] - '0';
                 if (x < lowestVerticalValue)
                 {
                     lowestVerticalValue = x;
@@ -328,7 +328,7 @@ public class CubeGenerator : MonoBehaviour
             {
                 // The third character of "row col" is the column digit. For example "2 3" gives
                 // column 3, which gets locked until it refills.
-                int y = ((int)matchHorizontal[i].gameObject.name[2]) - '0';
+                int y = matchHorizontal[i].gameObject.name[2] - '0';
                 lockedColumns[y] = true;
                 if (UniversalVariables.DEBUG) print("column with matched block:" + y + ", bool is: " + lockedColumns[y]);
             }
@@ -358,7 +358,7 @@ public class CubeGenerator : MonoBehaviour
                 if (UniversalVariables.DEBUG) print(matchVertical[i].gameObject.name);
                 // The smallest row index among the matched cubes is the highest point cleared.
                 // Regen uses it to choose how far cubes fall.
-                int x = ((int)matchVertical[i].gameObject.name[0]) - '0';
+                int x = matchVertical[i].gameObject.name[0] - '0';
                 if (x < lowestVerticalValue)
                 {
                     lowestVerticalValue = x;
