@@ -132,7 +132,7 @@ public class Cube : MonoBehaviour {
 		CheckScoreAchievements();
 		popUpAnimator = PopUp.gameObject.GetComponent<Animator>();
 		popUpAnimator.SetTrigger(triggerValue);	
-		Instantiate(BleachFlash, new Vector3(0f,0f,0f), transform.rotation);
+		Instantiate(BleachFlash, UniversalVariables.originPos, transform.rotation);
 		Instantiate(ComboSFX, transform.position, transform.rotation); 
 	}
 	
@@ -449,8 +449,8 @@ public class Cube : MonoBehaviour {
 					}
 					
 					Timer.shieldActive = true;
-					Instantiate(BleachFlash, new Vector3(0f,0f,0f), transform.rotation); 
-					Instantiate(BlockHitSFXInvincibleOn, new Vector3(0f,0f,0f), transform.rotation); 
+					Instantiate(BleachFlash, UniversalVariables.originPos, transform.rotation); 
+					Instantiate(BlockHitSFXInvincibleOn, UniversalVariables.originPos, transform.rotation); 
 				}
 				if(gameObject.tag == "10") //colour set power up
 				{

@@ -122,7 +122,7 @@ public class CubeDestroyColourSet : MonoBehaviour {
 		CheckScoreAchievements();
 		popUpAnimator = PopUp.gameObject.GetComponent<Animator>();
 		popUpAnimator.SetTrigger(triggerValue);	
-		Instantiate(BleachFlash, new Vector3(0f,0f,0f), transform.rotation);
+		Instantiate(BleachFlash, UniversalVariables.originPos, transform.rotation);
 		Instantiate(ComboSFX, transform.position, transform.rotation); 
 	}
 	

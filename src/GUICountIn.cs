@@ -66,10 +66,10 @@ public class GUICountIn : MonoBehaviour
 				// At zero the shot and its effects spawn once, play starts, and this object turns
 				// off, so Update stops.
 				if (currentCountInValue <= 0) {
-						Instantiate (Shot, new Vector3 (0, 2, -1), transform.rotation);
-						Instantiate (ShotEmerge, new Vector3 (0, 2, -1), transform.rotation);
-						Instantiate (ShotEmerge2, new Vector3 (0, 2, -1), transform.rotation);
-						Instantiate (AudioLaunch, new Vector3 (0, 2, -1), transform.rotation);
+						Instantiate (Shot, UniversalVariables.shotEmergePos, transform.rotation);
+						Instantiate (ShotEmerge, UniversalVariables.shotEmergePos, transform.rotation);
+						Instantiate (ShotEmerge2, UniversalVariables.shotEmergePos, transform.rotation);
+						Instantiate (AudioLaunch, UniversalVariables.shotEmergePos, transform.rotation);
 						Launcher.gameActive = true;
 						gameObject.active = false;
 				}

@@ -228,6 +228,6 @@ public class GUIScore : MonoBehaviour
 
 				BgColour = BgBase.gameObject.GetComponent<Animator> ();
 
-				Instantiate (LevelUpSFX, new Vector3 (0, 0, 0), transform.rotation);
+				Instantiate (LevelUpSFX, UniversalVariables.originPos, transform.rotation);
 		}
 }

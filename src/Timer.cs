@@ -140,8 +140,8 @@ public class Timer : MonoBehaviour {
 				NextCubeGeneratorScript.TurOffNextCubesDuringInvincible(true);
 				invincibleAnimState = 0;
 				BGInvincible.SetActive(false);	
-				Instantiate(BleachFlash, new Vector3(0f, 0f, 0f), transform.rotation);
-				Instantiate(BlockHitSFXInvincibleOff, new Vector3(0f, 0f, 0f), transform.rotation);
+				Instantiate(BleachFlash, UniversalVariables.originPos, transform.rotation);
+				Instantiate(BlockHitSFXInvincibleOff, UniversalVariables.originPos, transform.rotation);
 				InvincibleCounterOff.SetActive(false);
 				InvinciblePointsPopupOn();
 			}	
