@@ -12,7 +12,7 @@ public class CubeGenerator : MonoBehaviour
     public Transform transform, CubeGroupTransform;
 
     public int horizontalCount, verticalCount, lowestVerticalValue;
-    private int pwrPlacerA, pwrPlacerB;
+    private int pwrPlacerRow, pwrPlacerCol;
     public static int blueCount, redCount, greenCount, yellowCount, multiCubeCount, powerCubeCount;
     public static bool cubeOn, multiGen;
     private int powerUpRandomIndex, powerUpType;
@@ -53,15 +53,15 @@ public class CubeGenerator : MonoBehaviour
     {
         yield return new WaitForSeconds(0.75f);
     }
-    void mover(int point1, int point2, int steps, bool moveTo, float moveToPos)
+    void mover(int row, int col, int steps, bool moveTo, float moveToPos)
     {
-        moveAccess = array[point1, point2].gameObject;
+        moveAccess = array[row, col].gameObject;
         moverScript = moveAccess.GetComponent<CubeMover>();
         moverScript.moveActive = true;
         moverScript.steps = steps;
         moverScript.moveTo = moveTo;
         moverScript.moveToPos = moveToPos;
-        moverScript.column = point2;
+        moverScript.column = col;
     }
     public void IdentifyColourSet(string tag)
     {
@@ -634,34 +634,34 @@ public class CubeGenerator : MonoBehaviour
     void pwrUpPlacement(GameObject powerUpType)
     {
         // The int range is 1..4, and the indexes below subtract 1, so row 4 is never chosen.
-        pwrPlacerA = Random.Range(1, 5);
-        pwrPlacerB = Random.Range(1, 5);
-        if (array[pwrPlacerA - 1, pwrPlacerB - 1].gameObject.tag == "1")
+        pwrPlacerRow = Random.Range(1, 5);
+        pwrPlacerCol = Random.Range(1, 5);
+        if (array[pwrPlacerRow - 1, pwrPlacerCol - 1].gameObject.tag == "1")
         {
             blueCount--;
         }
-        else if (array[pwrPlacerA - 1, pwrPlacerB - 1].gameObject.tag == "2")
+        else if (array[pwrPlacerRow - 1, pwrPlacerCol - 1].gameObject.tag == "2")
         {
             redCount--;
         }
-        else if (array[pwrPlacerA - 1, pwrPlacerB - 1].gameObject.tag == "3")
+        else if (array[pwrPlacerRow - 1, pwrPlacerCol - 1].gameObject.tag == "3")
         {
             yellowCount--;
         }
-        else if (array[pwrPlacerA - 1, pwrPlacerB - 1].gameObject.tag == "4")
+        else if (array[pwrPlacerRow - 1, pwrPlacerCol - 1].gameObject.tag == "4")
         {
             greenCount--;
         }
         // The old "row col" name is kept so that checkVertical's name parsing still finds the
         // right cell.
-        string s = array[pwrPlacerA - 1, pwrPlacerB - 1].gameObject.name;
-        array[pwrPlacerA - 1, pwrPlacerB - 1].gameObject.active = false;
+        string s = array[pwrPlacerRow - 1, pwrPlacerCol - 1].gameObject.name;
+        array[pwrPlacerRow - 1, pwrPlacerCol - 1].gameObject.active = false;
         // This uses the same grid formula as Start. For example, row index 1 and column index 2
         // give x = 0.7 and y = 2.6.
-        array[pwrPlacerA - 1, pwrPlacerB - 1] = Instantiate(powerUpType, new Vector3((pwrPlacerB - 1) * 1.4f - 2.1f, (-pwrPlacerA + 1) * 1.4f + 4f, -2), Quaternion.identity) as GameObject;
-        array[pwrPlacerA - 1, pwrPlacerB - 1].name = s;
-        array[pwrPlacerA - 1, pwrPlacerB - 1].active = true;
-        array[pwrPlacerA - 1, pwrPlacerB - 1].transform.parent = transform;
+        array[pwrPlacerRow - 1, pwrPlacerCol - 1] = Instantiate(powerUpType, new Vector3((pwrPlacerCol - 1) * 1.4f - 2.1f, (-pwrPlacerRow + 1) * 1.4f + 4f, -2), Quaternion.identity) as GameObject;
+        array[pwrPlacerRow - 1, pwrPlacerCol - 1].name = s;
+        array[pwrPlacerRow - 1, pwrPlacerCol - 1].active = true;
+        array[pwrPlacerRow - 1, pwrPlacerCol - 1].transform.parent = transform;
         // The reward is cleared so that it is placed only once per board setup.
         UniversalVariables.powerUpReward = 0;
     }
