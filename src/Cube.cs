@@ -441,7 +441,7 @@ public class Cube : MonoBehaviour {
 						GUIScore.blocksBrokeInvincibleMode = 0;
 						ShieldinPlay.SetActive(true);
 
-						NextCubeGeneratorScript.TurOffNextCubesDuringInvincible(false);
+						NextCubeGeneratorScript.TurnOffNextCubesDuringInvincible(false);
 						BGInvincible.SetActive(true);
 						InvincibleCounter.SetActive(true);
 						InvincibleCounter.GetComponent<Text>().text = "" + GUIScore.blocksBrokeInvincibleMode;

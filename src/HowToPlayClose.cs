@@ -11,13 +11,13 @@ public class HowToPlayClose : MonoBehaviour {
 	public GameObject HowToPlayFill;
 
 	public void OnMouseDown () {
-		closeHowToPLay ();
+		closeHowToPlay ();
 	}
 
 	/// <summary>
 	/// Clears tutorialActive so Escape quits again instead of closing the tutorial.
 	/// </summary>
-	void closeHowToPLay () {
+	void closeHowToPlay () {
 		gameObject.SetActive (false);
 		HowToPlayFill.SetActive (false);
 		UniversalVariables.tutorialActive = false;
@@ -34,7 +34,7 @@ public class HowToPlayClose : MonoBehaviour {
 		// GetKey is true on every frame the key is held, so this runs each frame until
 		// tutorialActive is cleared.
 		if ((Input.GetKey(KeyCode.Escape)) && (UniversalVariables.tutorialActive)) {
-			closeHowToPLay ();
+			closeHowToPlay ();
 		}
 	}
 }

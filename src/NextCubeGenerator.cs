@@ -22,7 +22,7 @@ public class NextCubeGenerator : MonoBehaviour {
 		RandomGenerator.identity = int.Parse (cubeOne.tag);
 	}
 
-	public void TurOffNextCubesDuringInvincible (bool on) {
+	public void TurnOffNextCubesDuringInvincible (bool on) {
 		cubeOne.SetActive (on);
 		cubeTwo.SetActive (on);
 	}

@@ -137,7 +137,7 @@ public class Timer : MonoBehaviour {
 			if((shieldMarker + powerUpInvincibleTime)- Time.time <= 0) {
 				shieldActive = false;
 				ShieldinPlay.SetActive(false);
-				NextCubeGeneratorScript.TurOffNextCubesDuringInvincible(true);
+				NextCubeGeneratorScript.TurnOffNextCubesDuringInvincible(true);
 				invincibleAnimState = 0;
 				BGInvincible.SetActive(false);	
 				Instantiate(BleachFlash, UniversalVariables.originPos, transform.rotation);
